@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+
+namespace Prelauncher
+{
+    class DownloadService
+    {
+        internal static string DownloadLauncherVersionFile(string VersionFileDirectory)
+        {
+            string ret = "";
+            using (WebClient wc = new WebClient())
+            {
+                ret = wc.DownloadString(VersionFileDirectory);
+            }
+            return ret;
+        }
+        internal static string ReadLocalLauncherVersionFile(string path)
+        {
+            using (StreamReader sr = new StreamReader(path))
+            {
+                return sr.ReadToEnd();
+            }
+        }
+        internal static void DownloadFiles(List<vFile> files)
+        {
+            foreach (vFile file in files)
+            {
+                using (WebClient wc = new WebClient())
+                {
+                    wc.DownloadFile(file.DownloadDirectory, file.CompleteInstallDirectory);
+                }
+            }
+        }
+    }
+}
