@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 
@@ -5,9 +6,9 @@ namespace Prelauncher
 {
     class DskUtil
     {
-        internal const string DownloadBase = "https://updates.example/launcher/";
-        internal const string InstallBase = @"C:/POS/L/";
-        internal const string InstallSuperBase = @"C:/POS/";
+        internal static string DownloadBase = Environment.GetEnvironmentVariable("PRELAUNCHER_DOWNLOAD_BASE") ?? "https://updates.example/launcher/";
+        internal static string InstallBase => InstallSuperBase + "L/";
+        internal static string InstallSuperBase = Environment.GetEnvironmentVariable("PRELAUNCHER_INSTALL_BASE") ?? @"C:/POS/";
 
         private static List<vFile> DownloadList = new List<vFile>();
 
@@ -16,12 +17,12 @@ namespace Prelauncher
             List<vFile> returns = new List<vFile>();
             Master.Files.ForEach(x => returns.Add(x));
             //If any errors occur in downloading, just redownload the version file
-            returns.Add(new vFile { DownloadState = DownloadStates.FORCE, DownloadDirectory = "https://updates.example/launcher/v.v", InstallDirectory = "v.v", CompleteInstallDirectory = InstallBase + "v.v" });
+            returns.Add(new vFile { DownloadState = DownloadStates.FORCE, DownloadDirectory = DownloadBase + "v.v", InstallDirectory = "v.v", CompleteInstallDirectory = InstallBase + "v.v" });
             return returns;
         }
         internal static List<vFile> ChckDsk()//Check Disk (files)
         {
-            string DownloadedFile = DownloadService.DownloadLauncherVersionFile("https://updates.example/launcher/v.v");
+            string DownloadedFile = DownloadService.DownloadLauncherVersionFile(DownloadBase + "v.v");
             Manifest DownloadedFileSystem = ManifestParser.Deserialize(DownloadedFile, DownloadBase, InstallBase);
             DownloadedFileSystem.BaseInstallDirectory = InstallBase;
             if (!DiskDirectories(DownloadedFileSystem))

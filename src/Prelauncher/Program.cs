@@ -11,7 +11,7 @@ namespace Prelauncher
             Thread.Sleep(2000);
             List<vFile> files = DskUtil.ChckDsk();
             DownloadService.DownloadFiles(files);
-            Process.Start(@"C:/POS/L/app.exe", "auto");
+            Process.Start(DskUtil.InstallBase + "app.exe", "auto");
         }
     }
 }

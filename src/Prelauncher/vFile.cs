@@ -29,7 +29,7 @@ namespace Prelauncher
                 List<string> sections = InstallDirectory.Split('/').ToList();
                 sections.RemoveAt(sections.Count - 1);
                 string returns = "";
-                sections.ForEach(x => returns += x);
+                sections.ForEach(x => returns += x + "/");
                 return returns;
             }
         }

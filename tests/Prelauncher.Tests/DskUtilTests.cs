@@ -1,0 +1,52 @@
+using System;
+using System.IO;
+using Xunit;
+
+namespace Prelauncher.Tests
+{
+    // DskUtil keeps its state in static fields: every test that goes through it stays in this class.
+    public class DskUtilTests : IDisposable
+    {
+        private readonly string Served = NewFolder();
+        private readonly string Installed = NewFolder();
+
+        public DskUtilTests()
+        {
+            DskUtil.DownloadBase = new Uri(Served).AbsoluteUri;
+            DskUtil.InstallSuperBase = Installed;
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(Served, true);
+            Directory.Delete(Installed, true);
+        }
+
+        [Fact]
+        public void FirstInstallDownloadsEveryListedFileAndTheManifest()
+        {
+            Serve("v.v", "1.0.0;CONTINUE;[{NORMAL,1,app.exe,app.exe,1.0.0},{NORMAL,2,top.txt,top.txt,1.0.0},{NORMAL,3,data/sub/f.txt,data/sub/f.txt,1.0.0}]");
+            Serve("app.exe", "launcher");
+            Serve("top.txt", "top");
+            Serve("data/sub/f.txt", "nested");
+
+            DownloadService.DownloadFiles(DskUtil.ChckDsk());
+
+            foreach (string name in new[] { "app.exe", "top.txt", "data/sub/f.txt", "v.v" })
+                Assert.Equal(File.ReadAllText(Served + name), File.ReadAllText(DskUtil.InstallBase + name));
+        }
+
+        private void Serve(string name, string text)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(Served + name));
+            File.WriteAllText(Served + name, text);
+        }
+
+        private static string NewFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + "/";
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+    }
+}
