@@ -26,6 +26,11 @@ namespace Prelauncher
         {
             foreach (vFile file in files)
             {
+                if (file.DownloadState == DownloadStates.DELETE)
+                {
+                    File.Delete(file.CompleteInstallDirectory);
+                    continue;
+                }
                 using (WebClient wc = new WebClient())
                 {
                     wc.DownloadFile(file.DownloadDirectory, file.CompleteInstallDirectory);

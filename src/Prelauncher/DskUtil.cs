@@ -46,7 +46,7 @@ namespace Prelauncher
                 //Check the downloaded file to see what needs changes
                 foreach (vFile file in DownloadedFileSystem.Files)
                 {
-                    if (!FileStable(file))
+                    if (file.DownloadState == DownloadStates.DELETE || !FileStable(file))
                     {
                         DownloadList.Add(file);
                         continue;
@@ -56,7 +56,7 @@ namespace Prelauncher
                         DownloadList.Add(file);
                     }
                 }
-                return DownloadList;
+                return AllFiles(new Manifest(DownloadList));
             }
         }
         private static bool DiskStable(Manifest V)

@@ -25,15 +25,35 @@ namespace Prelauncher.Tests
         [Fact]
         public void FirstInstallDownloadsEveryListedFileAndTheManifest()
         {
+            Install();
+
+            foreach (string name in new[] { "app.exe", "top.txt", "data/sub/f.txt", "v.v" })
+                Assert.Equal(File.ReadAllText(Served + name), File.ReadAllText(DskUtil.InstallBase + name));
+        }
+
+        [Fact]
+        public void UpdateDownloadsRaisedFilesDeletesDeleteEntriesAndRefreshesTheManifest()
+        {
+            Install();
+            Serve("v.v", "1.0.1;CONTINUE;[{NORMAL,1,app.exe,app.exe,1.0.0},{NORMAL,2,top.txt,top.txt,1.0.1},{DELETE,3,data/sub/f.txt}]");
+            Serve("app.exe", "launcher, not raised");
+            Serve("top.txt", "top, raised");
+
+            DownloadService.DownloadFiles(DskUtil.ChckDsk());
+
+            Assert.Equal("launcher", File.ReadAllText(DskUtil.InstallBase + "app.exe"));
+            Assert.Equal("top, raised", File.ReadAllText(DskUtil.InstallBase + "top.txt"));
+            Assert.False(File.Exists(DskUtil.InstallBase + "data/sub/f.txt"));
+            Assert.Equal(File.ReadAllText(Served + "v.v"), File.ReadAllText(DskUtil.InstallBase + "v.v"));
+        }
+
+        private void Install()
+        {
             Serve("v.v", "1.0.0;CONTINUE;[{NORMAL,1,app.exe,app.exe,1.0.0},{NORMAL,2,top.txt,top.txt,1.0.0},{NORMAL,3,data/sub/f.txt,data/sub/f.txt,1.0.0}]");
             Serve("app.exe", "launcher");
             Serve("top.txt", "top");
             Serve("data/sub/f.txt", "nested");
-
             DownloadService.DownloadFiles(DskUtil.ChckDsk());
-
-            foreach (string name in new[] { "app.exe", "top.txt", "data/sub/f.txt", "v.v" })
-                Assert.Equal(File.ReadAllText(Served + name), File.ReadAllText(DskUtil.InstallBase + name));
         }
 
         private void Serve(string name, string text)
