@@ -24,6 +24,8 @@ namespace Prelauncher
         {
             string DownloadedFile = DownloadService.DownloadLauncherVersionFile(DownloadBase + "v.v");
             Manifest DownloadedFileSystem = ManifestParser.Deserialize(DownloadedFile, DownloadBase, InstallBase);
+            if (DownloadedFileSystem == null)
+                return new List<vFile>();
             DownloadedFileSystem.BaseInstallDirectory = InstallBase;
             if (!DiskDirectories(DownloadedFileSystem))
             {
@@ -69,7 +71,7 @@ namespace Prelauncher
         }
         private static bool UpdateNeeded(vFile Newest, vFile Current)
         {
-            return Newest.FileVersion > Current.FileVersion;
+            return Current == null || Newest.FileVersion > Current.FileVersion;
         }
         private static bool DiskDirectories(Manifest V)
         {

@@ -55,6 +55,7 @@ namespace Prelauncher
                         sVFile.CompleteInstallDirectory = InstallPath(baseInstallDirectory, lines[2]);
                         lines.RemoveRange(0, 3);
                     }
+                    else throw new InvalidDataException("Unknown entry state: " + lines[0]);
                     i = 0;//Reset incrementor
                     ret.Files.Add(sVFile);
                 }

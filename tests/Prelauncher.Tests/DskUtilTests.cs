@@ -32,18 +32,21 @@ namespace Prelauncher.Tests
         }
 
         [Fact]
-        public void UpdateDownloadsRaisedFilesDeletesDeleteEntriesAndRefreshesTheManifest()
+        public void UpdateDownloadsRaisedOrUnlistedFilesDeletesDeleteEntriesAndRefreshesTheManifest()
         {
             Install();
-            Serve("v.v", "1.0.1;CONTINUE;[{NORMAL,1,app.exe,app.exe,1.0.0},{NORMAL,2,top.txt,top.txt,1.0.1},{DELETE,3,data/sub/f.txt}]");
+            Serve("v.v", "1.0.1;CONTINUE;[{NORMAL,1,app.exe,app.exe,1.0.0},{NORMAL,2,top.txt,top.txt,1.0.1},{DELETE,3,data/sub/f.txt},{DELETE,4,never.txt},{NORMAL,5,extra.txt,extra.txt,1.0.0}]");
             Serve("app.exe", "launcher, not raised");
             Serve("top.txt", "top, raised");
+            Serve("extra.txt", "extra");
+            File.WriteAllText(DskUtil.InstallBase + "extra.txt", "not in the local v.v");
 
             DownloadService.DownloadFiles(DskUtil.ChckDsk());
 
             Assert.Equal("launcher", File.ReadAllText(DskUtil.InstallBase + "app.exe"));
             Assert.Equal("top, raised", File.ReadAllText(DskUtil.InstallBase + "top.txt"));
             Assert.False(File.Exists(DskUtil.InstallBase + "data/sub/f.txt"));
+            Assert.Equal("extra", File.ReadAllText(DskUtil.InstallBase + "extra.txt"));
             Assert.Equal(File.ReadAllText(Served + "v.v"), File.ReadAllText(DskUtil.InstallBase + "v.v"));
         }
 

@@ -28,7 +28,8 @@ namespace Prelauncher.Tests
         [InlineData("1.0.0;CONTINUE;[{NORMAL,1,app.exe}]")]
         [InlineData("1.0.0;CONTINUE;[{NORMAL,1,x,../x,1.0.0}]")]
         [InlineData("1.0.0;CONTINUE;[{DELETE,1,../x}]")]
-        public void DeserializeRefusesTruncatedOrEscapingEntries(string v)
+        [InlineData("1.0.0;CONTINUE;[{FORCE,1,x}]")]
+        public void DeserializeRefusesTruncatedEscapingOrUnknownEntries(string v)
         {
             Assert.Null(ManifestParser.Deserialize(v, "http://updates/", "POS/L/"));
         }
