@@ -8,12 +8,10 @@ namespace Prelauncher
     {
         internal static string DownloadLauncherVersionFile(string VersionFileDirectory)
         {
-            string ret = "";
             using (WebClient wc = new WebClient())
             {
-                ret = wc.DownloadString(VersionFileDirectory);
+                return wc.DownloadString(VersionFileDirectory);
             }
-            return ret;
         }
         internal static string ReadLocalLauncherVersionFile(string path)
         {
